@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace SolreDor
+{
+    public partial class App : Application
+    {
+    }
+}
