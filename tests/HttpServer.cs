@@ -41,8 +41,6 @@ namespace SolreDor.Tests
                     Thread.Sleep(100);
                 }
             }
-            Constants.urlServer = url;
-            Constants.urlServerCdn = url;
             Constants.pathContent = root + "/player\\";
             Constants.jsPlayerUrl = Constants.pathContent + "index.html";
         }

@@ -33,7 +33,7 @@ namespace SolreDor.Tests
 
             //como FtpClient.syncJsPlayer e syncLibsHtml5
             new Unzip(pathZip).ExtractToDirectory(Constants.pathContent);
-            Util.syncHttp(Constants.urlServer, "midia/lib/", Constants.pathContent + "content\\lib\\", false);
+            Util.syncHttp(server.url, "midia/lib/", Constants.pathContent + "content\\lib\\", false);
 
             Assert.Equal("<html>player</html>", File.ReadAllText(Constants.jsPlayerUrl));
             Assert.Equal("play();", File.ReadAllText(Constants.pathContent + "js\\player.js"));
@@ -50,7 +50,7 @@ namespace SolreDor.Tests
             Util.writeInFile(destino + "\\sobra.txt", "sobra");
             Util.writeInFile(destino + "\\velha\\x.txt", "x");
 
-            Util.syncHttp(Constants.urlServer, "templates/t1", destino, true);
+            Util.syncHttp(server.url, "templates/t1", destino, true);
 
             Assert.Equal("template", File.ReadAllText(destino + "\\template.html"));
             Assert.Equal("<svg/>", File.ReadAllText(destino + "\\img\\logo novo.svg"));
@@ -62,7 +62,7 @@ namespace SolreDor.Tests
         public void downloadHttpFileFetchesOnlyWhatChanged()
         {
             server.write("midia/video.mp4", "abcd");
-            string url = Constants.urlServer + "midia/video.mp4";
+            string url = server.url + "midia/video.mp4";
             string path = Constants.pathContent + "content\\1\\video.mp4";
             DateTime modified = new DateTime(2026, 1, 2, 3, 4, 5, DateTimeKind.Utc).ToLocalTime();
 
@@ -80,15 +80,15 @@ namespace SolreDor.Tests
             Assert.True(Util.downloadHttpFile(url, path, 4, modified.AddHours(1)));
             Assert.Equal("abcd", File.ReadAllText(path));
 
-            Assert.False(Util.downloadHttpFile(Constants.urlServer + "midia/nada.mp4", path + ".2", 4, modified));
+            Assert.False(Util.downloadHttpFile(server.url + "midia/nada.mp4", path + ".2", 4, modified));
         }
 
         [Fact]
         public void checkNetIsFalseOnlyWhenServerCannotBeReached()
         {
+            Constants.urlServer = server.url;
             Assert.True(Util.CheckNet());
-            string urlServer = Constants.urlServer;
-            Constants.urlServer = urlServer + "nada/";
+            Constants.urlServer = server.url + "nada/";
             Assert.True(Util.CheckNet());
 
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
@@ -96,7 +96,6 @@ namespace SolreDor.Tests
             Constants.urlServer = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/";
             listener.Stop();
             Assert.False(Util.CheckNet());
-            Constants.urlServer = urlServer;
         }
     }
 }
