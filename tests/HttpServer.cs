@@ -17,11 +17,7 @@ namespace SolreDor.Tests
 
         public HttpServer()
         {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-
+            int port = freePort();
             Directory.CreateDirectory(root + "/www");
             url = "http://127.0.0.1:" + port + "/";
             process = Process.Start(new ProcessStartInfo("python3", "-m http.server --bind 127.0.0.1 " + port + " --directory " + root + "/www")
@@ -43,6 +39,15 @@ namespace SolreDor.Tests
             }
             Constants.pathContent = root + "/player\\";
             Constants.jsPlayerUrl = Constants.pathContent + "index.html";
+        }
+        //porta livre em 127.0.0.1, onde nada escuta
+        public static int freePort()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
         }
         public string write(string path, string content)
         {

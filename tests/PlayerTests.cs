@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.IO.Compression;
-using System.Net;
-using System.Net.Sockets;
 using Xunit;
 using SolreDor.Internals;
 
@@ -91,10 +89,7 @@ namespace SolreDor.Tests
             Constants.urlServer = server.url + "nada/";
             Assert.True(Util.CheckNet());
 
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            Constants.urlServer = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/";
-            listener.Stop();
+            Constants.urlServer = "http://127.0.0.1:" + HttpServer.freePort() + "/";
             Assert.False(Util.CheckNet());
         }
     }
