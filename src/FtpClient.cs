@@ -308,12 +308,12 @@ namespace SolreDor
                                     true
                                 );
                             }
-                            Thread.Sleep(mTimer);
                         }
                         catch (Exception ee)
                         {
                             Util.notification("warning", "Falha na sincronia da conta: " + nomeConta, 3);
                         }
+                        Thread.Sleep(mTimer);
                     }
                 }//folderDestino ok
             }
@@ -322,7 +322,7 @@ namespace SolreDor
                 Util.notification("warning", "Falha na sincronia do conteúdo", 3);
             }
         }//fim - metodo syncFolderContent
-        public void syncMedias()
+        public void syncMedias(int tentativas = 0)
         {
             bool errorSync = false;
             try
@@ -377,10 +377,11 @@ namespace SolreDor
             {
                 errorSync = true;
             }
-            if (errorSync)
+            //tenta de novo a cada 30 segundos, ate o intervalo de atualizacao das midias
+            if (errorSync && (tentativas + 1) * 30000 < Constants.delayUpdateMedia)
             {
                 Thread.Sleep(30000);
-                syncMedias();
+                syncMedias(tentativas + 1);
             }
         }
         public void limparDiretorios(List<JObject> mediasInfo)

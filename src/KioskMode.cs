@@ -13,6 +13,7 @@ namespace SolreDor
         private const int USE_WIN = 0x8;
 
         private short mHotKeyId;
+        private volatile bool mEnabled;
 
         [DllImport("user32.dll", CharSet = CharSet.Auto, ExactSpelling = false)]
         static extern int FindWindow(string cls, string wndwText);
@@ -30,6 +31,7 @@ namespace SolreDor
 
         public void enable()
         {
+            mEnabled = true;
             //KiosMode FullScreen thread
             Task.Run(async delegate {
 
@@ -37,6 +39,11 @@ namespace SolreDor
                 {
                     
                     await Task.Delay(30000);
+                    //disable() encerra a thread
+                    if (!mEnabled)
+                    {
+                        break;
+                    }
 
                     int hwnd = FindWindow("Shell_TrayWnd", null);
                     ShowWindow(hwnd, 0);
@@ -45,6 +52,7 @@ namespace SolreDor
         }//enable()
 
         public void disable() {
+            mEnabled = false;
             ShowWindow(FindWindow("Shell_TrayWnd", null), 1);
         }
     }

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.IO.Compression;
 
@@ -17,7 +18,12 @@ namespace SolreDor.Internals
             {
                 foreach (ZipArchiveEntry entry in zip.Entries)
                 {
-                    string pathEntry = Path.Combine(pathDestino, entry.FullName);
+                    string pathEntry = Path.GetFullPath(Path.Combine(pathDestino, entry.FullName));
+                    //entrada que sai da pasta de destino: ignorar
+                    if (!pathEntry.StartsWith(Path.GetFullPath(pathDestino), StringComparison.Ordinal))
+                    {
+                        continue;
+                    }
                     //entrada sem nome: pasta
                     if (entry.Name.Equals(""))
                     {

@@ -76,12 +76,12 @@ namespace SolreDor
             foreach (Match link in Regex.Matches(listing, "href=\"([^\"]+)\""))
             {
                 string name = link.Groups[1].Value;
-                //ignorar ordenacao, pasta pai e enderecos fora da pasta
-                if (name.StartsWith("?") || name.StartsWith("/") || name.StartsWith("..") || name.Contains(":"))
+                string localName = Uri.UnescapeDataString(name.TrimEnd('/'));
+                //ignorar ordenacao, pasta pai e enderecos fora da pasta (ja sem os escapes)
+                if (name.StartsWith("?") || name.StartsWith("/") || localName.StartsWith("..") || localName.IndexOfAny(new char[] { '/', '\\', ':' }) >= 0)
                 {
                     continue;
                 }
-                string localName = Uri.UnescapeDataString(name.TrimEnd('/'));
                 string localItem = localPath.TrimEnd('\\', '/') + "\\" + localName;
                 localNames.Add(localName);
 

@@ -25,6 +25,11 @@ namespace SolreDor.Tests
             server.write("zip/js/player.js", "play();");
             string pathZip = server.root + "/html5.zip";
             ZipFile.CreateFromDirectory(Path.GetDirectoryName(page), pathZip);
+            using (ZipArchive zip = ZipFile.Open(pathZip, ZipArchiveMode.Update))
+            using (StreamWriter writer = new StreamWriter(zip.CreateEntry("../fora.txt").Open()))
+            {
+                writer.Write("fora");
+            }
             server.write("midia/lib/jquery.js", "jquery");
             Util.writeInFile(Constants.pathContent + "index.html", "versao antiga");
             Util.writeInFile(Constants.pathContent + "content\\lib\\local.js", "local");
@@ -37,6 +42,8 @@ namespace SolreDor.Tests
             Assert.Equal("play();", File.ReadAllText(Constants.pathContent + "js\\player.js"));
             Assert.Equal("jquery", File.ReadAllText(Constants.pathContent + "content\\lib\\jquery.js"));
             Assert.True(File.Exists(Constants.pathContent + "content\\lib\\local.js"));
+            //entrada que sai da pasta de destino: ignorada
+            Assert.False(File.Exists(server.root + "/fora.txt"));
         }
 
         [Fact]
@@ -54,6 +61,12 @@ namespace SolreDor.Tests
             Assert.Equal("<svg/>", File.ReadAllText(destino + "\\img\\logo novo.svg"));
             Assert.False(File.Exists(destino + "\\sobra.txt"));
             Assert.False(Directory.Exists(destino + "\\velha"));
+
+            //nome escapado que sai da pasta local: ignorado
+            server.write("listagem/index.html", "<a href=\"%2E%2E%2Ffora.txt\">fora</a>");
+            server.write("fora.txt", "fora");
+            Util.syncHttp(server.url, "listagem/", server.root + "/contas\\listagem", false);
+            Assert.False(File.Exists(server.root + "/contas\\fora.txt"));
         }
 
         [Fact]
