@@ -14,13 +14,14 @@ namespace SolreDor.Internals
         }
         public void ExtractToDirectory(string pathDestino)
         {
+            string pathDestinoFull = Path.GetFullPath(pathDestino);
             using (ZipArchive zip = ZipFile.OpenRead(zipPath))
             {
                 foreach (ZipArchiveEntry entry in zip.Entries)
                 {
                     string pathEntry = Path.GetFullPath(Path.Combine(pathDestino, entry.FullName));
                     //entrada que sai da pasta de destino: ignorar
-                    if (!pathEntry.StartsWith(Path.GetFullPath(pathDestino), StringComparison.Ordinal))
+                    if (!pathEntry.StartsWith(pathDestinoFull, StringComparison.Ordinal))
                     {
                         continue;
                     }
