@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using Newtonsoft.Json.Linq;
 using WinSCP;
-using static System.Environment;
 
 namespace SolreDor
 {
@@ -23,7 +22,7 @@ namespace SolreDor
         }
         public void sync(int playerId)
         {
-            int mTimerSync, mTimerVName;
+            int mTimerSync;
             mTimerSync = 99999999;
             while (true)
             {
