@@ -22,8 +22,7 @@ namespace SolreDor
         }
         public void sync(int playerId)
         {
-            int mTimerSync;
-            mTimerSync = 99999999;
+            int mTimerSync = 99999999;
             while (true)
             {
                 Thread.Sleep(5000);
